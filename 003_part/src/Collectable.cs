@@ -106,9 +106,7 @@ public class Collectable : MonoBehaviour
         }
         else if (item.Action == ActionType.ChangeStars)
         {
-            // Stars are credited to the Unibill currency named "gears", while the statistic is
-            // recorded under "stars".
-            Unibiller.CreditBalance("gears", item.Value);
+            Unibiller.CreditBalance("stars", item.Value);
             GameManager.Audio.PlaySE(SoundEffect.SpecialItem, 0.25f);
             
             SaveSystem.Stats.Add("stars", item.Value, Melmetra.GearJackBH.StatsType.SpentInGame);

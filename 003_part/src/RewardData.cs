@@ -1,4 +1,3 @@
-using Holoville.HOTween.Core;
 using Melmetra.GearJackBH;
 using System.Collections.Generic;
 using UnityEngine;

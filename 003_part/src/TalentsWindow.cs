@@ -83,7 +83,8 @@ public class TalentsWindow : MonoBehaviour
 			{
 				GameManager.Audio.PlaySE(SoundEffect.Money, 1f);
 				
-				Unibiller.DebitBalance("gears", currentTalent.Cost);
+				int spent = currentTalent.Cost;
+				Unibiller.DebitBalance("gears", spent);
 
 				// The talent is replaced by its next-level entry, so Cost and IsMax below describe
 				// the following upgrade.
@@ -111,9 +112,7 @@ public class TalentsWindow : MonoBehaviour
 
 				GA.API.Design.NewEvent(string.Format("player:talent:{0}", currentTalent.Name), 1f);
 
-				// This records the next level's cost, read after the refresh, not the amount just
-				// debited.
-				SaveSystem.Stats.Add("gears_spent", currentTalent.Cost, Melmetra.GearJackBH.StatsType.Achievements);
+				SaveSystem.Stats.Add("gears_spent", spent, Melmetra.GearJackBH.StatsType.Achievements);
 				SaveSystem.SaveGame();
 
 				if (TalentBuy != null)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Melmetra.GearJackBH;
 
 [ExecuteInEditMode]
 public class Trick : MonoBehaviour

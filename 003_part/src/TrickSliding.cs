@@ -1,4 +1,5 @@
 using UnityEngine;
+using Melmetra.GearJackBH;
 
 public class TrickSliding : MonoBehaviour {
 	

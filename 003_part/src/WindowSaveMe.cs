@@ -107,9 +107,8 @@ public class WindowSaveMe : MonoBehaviour
             Button.collider.enabled = true;
             RefreshOwnedStars();
 
-            // Strictly greater means owning exactly the cost does not auto-revive; the window
-            // times out instead.
-            if (ownedStars > effectiveCost)
+            // Owning exactly the cost is enough, as in RefreshOwnedStars and RemoveStar.
+            if (ownedStars >= effectiveCost)
             {
                 OnSaveMeClicked();
             }
