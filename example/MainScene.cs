@@ -151,9 +151,10 @@ public class MainScene
 		return window;
 	}
 
+	// Active in the scene: its Start adds the talent, then its first check switches it off.
 	private static T PowerUp<T>(GameObject player, string name, string talent) where T : PowerUp, new()
 	{
-		T p = Window<T>(player, name);
+		T p = Add<T>(player, name);
 		p.Improvable = true;
 		p.Talent = talent;
 		return p;

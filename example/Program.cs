@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -12,6 +13,8 @@ public static class Program
 
 	public static void Main()
 	{
+		// a new player each run
+		Application.persistentDataPath = Directory.CreateTempSubdirectory("example").FullName;
 		scene = MainScene.Build();
 		GameManager.Instance.RestartGame(false, 0, true);
 		Run(1);
@@ -35,7 +38,7 @@ public static class Program
 		for (int i = 0; i < 10 && !scene.Treasure.gameObject.activeSelf; i++)
 		{
 			Run(1);
-			Print("save-me " + (scene.SaveMe.gameObject.activeSelf ? scene.SaveMe.SecondsLabel.text + " s" : "closed"));
+			Print("save-me " + (scene.SaveMe.gameObject.activeSelf ? scene.SaveMe.SecondsLabel.text + " s" : "not open"));
 		}
 
 		scene.Treasure.SendMessage("OnClick");
@@ -46,6 +49,7 @@ public static class Program
 		Print("chest closed");
 		Console.WriteLine("score window: {0} / {1} gears / {2} / {3}", scene.ScoreWindow.Score.text, scene.ScoreWindow.Gears.text,
 			scene.ScoreWindow.Multi.text, scene.ScoreWindow.Result.spriteName);
+		Console.WriteLine("progress saved to " + Path.Combine(Application.persistentDataPath, "save.dat"));
 	}
 
 	private static void Run(float seconds)

@@ -1,0 +1,4 @@
+namespace Melmetra.GearJackBH
+{
+	public enum StatsType { Achievements, Current, Highest, Score, SpentInGame, Record }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Costume
+{
+	public string Id;
+	public Mesh MainMesh;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class Spawner
+{
+	public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation)
+	{
+		return (GameObject)Object.Instantiate(prefab, position, rotation);
+	}
+}
