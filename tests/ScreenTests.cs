@@ -350,7 +350,7 @@ public class ScreenTests
 		w.OnTwitterButtonClick();
 		w.OnFacebookButtonClick();
 		Run(1.1f);
-		string text = "New record in Gear Jack Black Hole: 42 points!";
+		string text = "New record: 42 points!";
 		KeyValuePair<string, string> tweet = Last(TwitterCombo.Posts);
 		Assert.Equal(text, tweet.Key);
 		Assert.Equal(Application.persistentDataPath + "/screenshot.png", tweet.Value);

@@ -11,6 +11,7 @@ public static class TwitterCombo
 
 	public static void init(string consumerKey, string consumerSecret)
 	{
+		Debug.Log("Twitter: app " + consumerKey);
 	}
 
 	public static bool isLoggedIn()

@@ -13,15 +13,10 @@ public abstract class SKState<T>
 		_context = context;
 	}
 
-	public virtual void begin()
-	{
-	}
+	public abstract void begin();
 
+	// A state with nothing to undo when it ends keeps this.
 	public virtual void end()
-	{
-	}
-
-	public virtual void update(float deltaTime)
 	{
 	}
 }
@@ -52,10 +47,5 @@ public class SKStateMachine<T>
 		currentState = state;
 		state.begin();
 		return (R)state;
-	}
-
-	public void update(float deltaTime)
-	{
-		if (currentState != null) currentState.update(deltaTime);
 	}
 }

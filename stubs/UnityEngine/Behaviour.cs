@@ -42,9 +42,7 @@ namespace UnityEngine
 	{
 		public void Invoke(string methodName, float time) { EngineHost.Add(this, methodName, null, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.Add(this, methodName, null, time, repeatRate); }
-		public void CancelInvoke() { EngineHost.Kill(this, null, true); }
 		public void CancelInvoke(string methodName) { EngineHost.Kill(this, methodName, true); }
-		public bool IsInvoking(string methodName) { return EngineHost.tasks.Exists(t => t.owner == this && t.it == null && !t.done && t.name == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.Add(this, null, routine, 0, -1); }
 		public Coroutine StartCoroutine(string methodName)
@@ -52,7 +50,6 @@ namespace UnityEngine
 			return EngineHost.Add(this, methodName, (IEnumerator)EngineHost.Run(EngineHost.Find(GetType(), methodName), this, null), 0, -1);
 		}
 		public void StopCoroutine(string methodName) { EngineHost.Kill(this, methodName, false); }
-		public void StopAllCoroutines() { EngineHost.Kill(this, null, false); }
 	}
 
 	// A child's position is its parent's position plus its localPosition (no rotation or scale).

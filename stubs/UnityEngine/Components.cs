@@ -160,7 +160,6 @@ namespace UnityEngine
 	public class Sprite : Object { }
 	public class Mesh : Object { }
 	public class AudioClip : Object { }
-	public class Texture : Object { }
 
 	public class TextAsset : Object
 	{

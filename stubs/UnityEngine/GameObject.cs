@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal bool self = true;
 		internal List<Component> comps = new List<Component>();
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
