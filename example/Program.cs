@@ -41,12 +41,16 @@ public static class Program
 			Print("save-me " + (scene.SaveMe.gameObject.activeSelf ? scene.SaveMe.SecondsLabel.text + " s" : "not open"));
 		}
 
-		scene.Treasure.SendMessage("OnClick");
-		Run(1);
-		Print("chest opened: " + scene.Treasure.TreasureIcon.spriteName + " " + scene.Treasure.TreasureQuantity.text);
-		scene.Treasure.SendMessage("OnClick");
-		Run(1);
-		Print("chest closed");
+		// a key found in the chest opens it again
+		for (int i = 0; i < 10 && scene.Treasure.gameObject.activeSelf; i++)
+		{
+			scene.Treasure.SendMessage("OnClick");
+			Run(1);
+			Print("chest opened: " + scene.Treasure.TreasureIcon.spriteName + " " + scene.Treasure.TreasureQuantity.text);
+			scene.Treasure.SendMessage("OnClick");
+			Run(1);
+			Print("chest closed");
+		}
 		Console.WriteLine("score window: {0} / {1} gears / {2} / {3}", scene.ScoreWindow.Score.text, scene.ScoreWindow.Gears.text,
 			scene.ScoreWindow.Multi.text, scene.ScoreWindow.Result.spriteName);
 		Console.WriteLine("progress saved to " + Path.Combine(Application.persistentDataPath, "save.dat"));

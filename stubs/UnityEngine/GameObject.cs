@@ -10,6 +10,8 @@ namespace UnityEngine
 		internal bool self = true;
 		internal List<Component> comps = new List<Component>();
 
+		public GameObject() : this("New Game Object") { }
+
 		public GameObject(string name)
 		{
 			this.name = name;
