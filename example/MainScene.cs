@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The core of the main scene, built in code as the engine would load it (scenes are not written):
 /// the GameManager with its managers, the player with its power-ups, the camera, the HUD and the
-/// save-me, treasure and score windows. Objects are wired while inactive, then woken.
+/// save-me, treasure, score, shop, talents, taunts and free-star windows. Objects are wired while
+/// inactive, then woken.
 /// </summary>
 public class MainScene
 {
@@ -41,6 +42,8 @@ public class MainScene
 		s.Manager.AddComponent<AudioManager>();
 		s.Manager.AddComponent<MissionManager>();
 		s.Manager.AddComponent<SocialManager>();
+		s.Manager.AddComponent<ImpactManager>();
+		s.Manager.AddComponent<UnityAnalyticsIntegration>().projectId = "example-project";
 		Add<InputManager>(s.Manager, "RollButton");
 
 		// the player
@@ -106,6 +109,51 @@ public class MainScene
 		s.ScoreWindow.Multi = Add<UILabel>(w, "Multi");
 		s.ScoreWindow.Result = Add<UISprite>(w, "Result");
 
+		w = Panel(gui, "Shop");
+		ShopWindow shop = s.GUI.ShopWindow = w.AddComponent<ShopWindow>();
+		shop.BaseColumn = Panel(w, "Base");
+		shop.SelectedColumn = w = Panel(w, "Selected");
+		shop.Title = Add<UILabel>(w, "Title");
+		shop.Description = Add<UILabel>(w, "Description");
+		shop.Cost = Add<UILabel>(Add<UISprite>(w, "Price").gameObject, "Cost");
+
+		w = Panel(gui, "Talents");
+		TalentsWindow talents = s.GUI.TalentsWindow = w.AddComponent<TalentsWindow>();
+		talents.Table = Grid(w);
+		TalentButton row = Add<UISprite>(s.Prefabs, "TalentButton").gameObject.AddComponent<TalentButton>();
+		row.TalentName = Add<UILabel>(row.gameObject, "Name");
+		row.IconSprite = Add<UISprite>(row.gameObject, "Icon");
+		row.Slider = Add<UISlider>(row.gameObject, "Slider");
+		talents.TalentBtn = row.gameObject;
+		talents.B = Panel(w, "B");
+		talents.A = w = Panel(w, "A");
+		talents.Sprite = Add<UISprite>(w, "Icon");
+		talents.Title = Add<UILabel>(w, "Title");
+		talents.Description = Add<UILabel>(w, "Description");
+		talents.Cost = Add<UILabel>(w, "Cost");
+		talents.Coin = Add<UISprite>(w, "Coin");
+		talents.BuyButton = Add<UISprite>(w, "Buy");
+		talents.BuyButton.gameObject.AddComponent<UIButton>();
+
+		w = Panel(gui, "Taunts");
+		TauntsWindow taunts = s.GUI.TauntsWindow = w.AddComponent<TauntsWindow>();
+		taunts.Table = Grid(w);
+		TauntButton taunt = Add<UISprite>(s.Prefabs, "TauntButton").gameObject.AddComponent<TauntButton>();
+		taunt.Title = Add<UILabel>(taunt.gameObject, "Title");
+		taunt.Check = Add<UISprite>(taunt.gameObject, "Check");
+		taunt.Check.enabled = false;
+		taunts.TauntBtn = taunt.gameObject;
+		taunts.Mesh = Add<SkinnedMeshRenderer>(w, "Jack");
+		taunts.MeshAnimator = Add<Animator>(taunts.Mesh.gameObject, "Model");
+		taunts.BaseColumn = Panel(w, "Base");
+		taunts.SelectedColumn = w = Panel(w, "Selected");
+		taunts.Title = Add<UILabel>(w, "Title");
+		taunts.Cost = Add<UILabel>(w, "Cost");
+		taunts.BuyButton = Panel(w, "Buy");
+		taunts.EquipButton = Panel(w, "Equip");
+
+		s.GUI.GratisWindow = Panel(gui, "Gratis").AddComponent<GratisWindow>();
+
 		s.Manager.SetActive(true);
 
 		GameObject camera = new GameObject("Camera");
@@ -122,6 +170,7 @@ public class MainScene
 	{
 		GameObject go = new GameObject("Collectable");
 		go.SetActive(false);
+		go.layer = 16;
 		go.AddComponent<SphereCollider>().isTrigger = true;
 		Collectable c = go.AddComponent<Collectable>();
 		c.Collectables = Items;
@@ -149,6 +198,22 @@ public class MainScene
 		T window = Add<T>(parent, name);
 		window.gameObject.SetActive(false);
 		return window;
+	}
+
+	// An interface panel, closed until opened.
+	private static GameObject Panel(GameObject parent, string name)
+	{
+		GameObject go = Add<UIPanel>(parent, name).gameObject;
+		go.SetActive(false);
+		return go;
+	}
+
+	// A scroll view holding the table: its rows anchor to the window.
+	private static UITable Grid(GameObject window)
+	{
+		GameObject view = Add<UIPanel>(window, "View").gameObject;
+		view.AddComponent<UIScrollView>();
+		return Add<UITable>(view, "Table");
 	}
 
 	// Active in the scene: its Start adds the talent, then its first check switches it off.

@@ -11,10 +11,10 @@ public static class Program
 {
 	private static MainScene scene;
 
-	public static void Main()
+	public static void Main(string[] args)
 	{
-		// a new player each run
-		Application.persistentDataPath = Directory.CreateTempSubdirectory("example").FullName;
+		// a new player each run, or the one whose folder is given
+		Application.persistentDataPath = args.Length > 0 ? args[0] : Directory.CreateTempSubdirectory("example").FullName;
 		scene = MainScene.Build();
 		GameManager.Instance.RestartGame(false, 0, true);
 		Run(1);

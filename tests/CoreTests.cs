@@ -215,7 +215,6 @@ public class CoreTests
 	{
 		Jack.EnableMagnet();
 		Collectable gear = scene.Pickup(0);
-		gear.gameObject.layer = 16;
 		gear.transform.position = At + new Vector3(3, 2, 0);
 		Jack.Magnet.SendMessage("OnTriggerEnter", gear.collider);
 		Assert.Equal(10, gear.gameObject.layer);

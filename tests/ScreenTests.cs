@@ -24,79 +24,9 @@ public class ScreenTests
 		trap.AddComponent<BoxCollider>();
 		trap.AddComponent<DeathTrigger>();
 
-		GameObject w = Closed("Shop");
-		shop = scene.GUI.ShopWindow = w.AddComponent<ShopWindow>();
-		shop.Title = Label(w);
-		shop.Description = Label(w);
-		shop.Cost = Label(Sprite(w).gameObject);
-		shop.BaseColumn = Closed("Base", w);
-		shop.SelectedColumn = Closed("Selected", w);
-
-		w = Closed("Talents");
-		talents = scene.GUI.TalentsWindow = w.AddComponent<TalentsWindow>();
-		talents.Table = Grid(w);
-		TalentButton row = Row<TalentButton>();
-		row.TalentName = Label(row.gameObject);
-		row.IconSprite = Sprite(row.gameObject);
-		row.Slider = MainScene.Add<UISlider>(row.gameObject, "Slider");
-		talents.TalentBtn = row.gameObject;
-		talents.Sprite = Sprite(w);
-		talents.Title = Label(w);
-		talents.Description = Label(w);
-		talents.Cost = Label(w);
-		talents.BuyButton = Sprite(w);
-		talents.BuyButton.gameObject.AddComponent<UIButton>();
-		talents.Coin = Sprite(w);
-		talents.A = Closed("A", w);
-		talents.B = Closed("B", w);
-
-		w = Closed("Taunts");
-		taunts = scene.GUI.TauntsWindow = w.AddComponent<TauntsWindow>();
-		taunts.Table = Grid(w);
-		TauntButton taunt = Row<TauntButton>();
-		taunt.Title = Label(taunt.gameObject);
-		taunt.Check = Sprite(taunt.gameObject);
-		taunt.Check.enabled = false;
-		taunts.TauntBtn = taunt.gameObject;
-		taunts.Title = Label(w);
-		taunts.Cost = Label(w);
-		taunts.Mesh = MainScene.Add<SkinnedMeshRenderer>(w, "Jack");
-		taunts.MeshAnimator = MainScene.Add<Animator>(taunts.Mesh.gameObject, "Model");
-		taunts.BuyButton = Closed("Buy", w);
-		taunts.EquipButton = Closed("Equip", w);
-		taunts.BaseColumn = Closed("Base", w);
-		taunts.SelectedColumn = Closed("Selected", w);
-	}
-
-	private GameObject Closed(string name, GameObject parent = null)
-	{
-		GameObject go = MainScene.Add<UIPanel>(parent ?? scene.GUI.gameObject, name).gameObject;
-		go.SetActive(false);
-		return go;
-	}
-
-	// A scroll view holding the table: its rows anchor to the window.
-	private static UITable Grid(GameObject window)
-	{
-		GameObject view = MainScene.Add<UIPanel>(window, "View").gameObject;
-		view.AddComponent<UIScrollView>();
-		return MainScene.Add<UITable>(view, "Table");
-	}
-
-	// A row prefab, kept under the inactive "Prefabs".
-	private T Row<T>() where T : Component, new()
-	{
-		return Sprite(scene.Prefabs).gameObject.AddComponent<T>();
-	}
-
-	private static UILabel Label(GameObject parent)
-	{
-		return MainScene.Add<UILabel>(parent, "Label");
-	}
-
-	private static UISprite Sprite(GameObject parent)
-	{
-		return MainScene.Add<UISprite>(parent, "Sprite");
+		shop = scene.GUI.ShopWindow;
+		talents = scene.GUI.TalentsWindow;
+		taunts = scene.GUI.TauntsWindow;
 	}
 
 	private static void Run(float seconds)
@@ -226,7 +156,6 @@ public class ScreenTests
 	[Fact]
 	public void VideoOfferedOnAFirstDeathWithoutStarsRevives()
 	{
-		scene.Manager.AddComponent<ImpactManager>();
 		// its first roll, 29, is under 51: the video is offered
 		UnityEngine.Random.seed = 3;
 		Die();
@@ -475,8 +404,7 @@ public class ScreenTests
 	[Fact]
 	public void FreeStarVideoGivesAStarAndWaitsFourHours()
 	{
-		scene.Manager.AddComponent<ImpactManager>();
-		GratisWindow gratis = scene.GUI.GratisWindow = Closed("Gratis").AddComponent<GratisWindow>();
+		GratisWindow gratis = scene.GUI.GratisWindow;
 		EndRun();
 		Assert.True(Open(gratis));
 		gratis.GetReward();
@@ -494,7 +422,6 @@ public class ScreenTests
 	[Fact]
 	public void AfterThreeRunsTheNextIdleShowsAVideoAndPaysItsReward()
 	{
-		scene.Manager.AddComponent<ImpactManager>();
 		for (int run = 1; run <= 3; run++)
 		{
 			EndRun();
@@ -509,10 +436,6 @@ public class ScreenTests
 	[Fact]
 	public void AnalyticsStartsWithItsProjectId()
 	{
-		GameObject go = new GameObject("Analytics");
-		go.SetActive(false);
-		go.AddComponent<UnityAnalyticsIntegration>().projectId = "gjbh-7";
-		go.SetActive(true);
-		Assert.Equal("gjbh-7", UnityAnalytics.ProjectId);
+		Assert.Equal("example-project", UnityAnalytics.ProjectId);
 	}
 }

@@ -4,8 +4,8 @@ using UnityEngine;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from an empty engine world, a new player's save in its own folder, empty store
-/// balances and the game's statics as they load, then builds the main scene.
+/// Each test starts from an empty engine world, a new player's save and store balances in their own
+/// folder and the game's statics as they load, then builds the main scene.
 /// </summary>
 public static class World
 {
@@ -14,8 +14,6 @@ public static class World
 		EngineHost.Reset();
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		SaveSystem.Load();
-		foreach (string currency in new[] { "gears", "stars" })
-			Unibiller.DebitBalance(currency, Unibiller.GetCurrencyBalance(currency));
 		WindowSaveMe.CostMultiplier = 1;
 		ImpactManager.ShowThreesold = 3;
 		Random.seed = 1;

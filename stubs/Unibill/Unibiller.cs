@@ -1,6 +1,7 @@
-// Stand-in for the Unibill store plug-in: catalogue, currency balances and purchases (unpaid unless a test approves). Not Unibill's code.
+// Stand-in for the Unibill store plug-in: catalogue, currency balances and purchases (unpaid unless a test approves), the balances and purchase counts kept on the device. Not Unibill's code.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json;
 using UnityEngine;
 
@@ -21,27 +22,57 @@ public static class Unibiller
 		public decimal Amount;
 	}
 
-	private static Dictionary<string, decimal> balances = new Dictionary<string, decimal>();
-	private static Dictionary<string, int> purchases = new Dictionary<string, int>();
+	// What the device keeps: balances and purchase counts.
+	private class Kept
+	{
+		public Dictionary<string, decimal> Balances = new Dictionary<string, decimal>();
+		public Dictionary<string, int> Purchases = new Dictionary<string, int>();
+	}
+
+	private static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+	private static Kept kept;
+	private static string keptFile;
 	private static Dictionary<string, PurchasableItem> items;
 	private static bool approved;
 
+	// Read from store.json when first needed for the current data folder; a new folder starts at zero.
+	private static Kept Device
+	{
+		get
+		{
+			string file = Path.Combine(Application.persistentDataPath, "store.json");
+			if (file != keptFile)
+			{
+				keptFile = file;
+				kept = File.Exists(file) ? JsonSerializer.Deserialize<Kept>(File.ReadAllText(file), options) : new Kept();
+			}
+			return kept;
+		}
+	}
+
+	private static void Write()
+	{
+		File.WriteAllText(keptFile, JsonSerializer.Serialize(kept, options));
+	}
+
 	public static void CreditBalance(string currency, decimal amount)
 	{
-		balances[currency] = GetCurrencyBalance(currency) + amount;
+		Device.Balances[currency] = GetCurrencyBalance(currency) + amount;
+		Write();
 	}
 
 	// Refuses (false) when the balance is short.
 	public static bool DebitBalance(string currency, decimal amount)
 	{
 		if (GetCurrencyBalance(currency) < amount) return false;
-		balances[currency] = GetCurrencyBalance(currency) - amount;
+		Device.Balances[currency] = GetCurrencyBalance(currency) - amount;
+		Write();
 		return true;
 	}
 
 	public static decimal GetCurrencyBalance(string currency)
 	{
-		return balances.GetValueOrDefault(currency);
+		return Device.Balances.GetValueOrDefault(currency);
 	}
 
 	public static PurchasableItem GetPurchasableItemById(string id)
@@ -49,7 +80,6 @@ public static class Unibiller
 		if (items == null)
 		{
 			items = new Dictionary<string, PurchasableItem>();
-			var options = new JsonSerializerOptions { IncludeFields = true };
 			foreach (Entry e in JsonSerializer.Deserialize<List<Entry>>(Resources.Load<TextAsset>("UnibillInventory").text, options))
 				items[e.Id] = new PurchasableItem { Id = e.Id, name = e.Title, localizedTitle = e.Title, localizedDescription = e.Description,
 					localizedPriceString = e.Price, currency = e.Currency, amount = e.Amount };
@@ -78,12 +108,13 @@ public static class Unibiller
 		}
 		approved = false;
 		if (item.currency != null) CreditBalance(item.currency, item.amount);
-		purchases[item.Id] = GetPurchaseCount(item) + 1;
+		Device.Purchases[item.Id] = GetPurchaseCount(item) + 1;
+		Write();
 		if (onPurchaseComplete != null) onPurchaseComplete(item);
 	}
 
 	public static int GetPurchaseCount(PurchasableItem item)
 	{
-		return purchases.GetValueOrDefault(item.Id);
+		return Device.Purchases.GetValueOrDefault(item.Id);
 	}
 }
