@@ -203,9 +203,7 @@ public class MainScene
 	// An interface panel, closed until opened.
 	private static GameObject Panel(GameObject parent, string name)
 	{
-		GameObject go = Add<UIPanel>(parent, name).gameObject;
-		go.SetActive(false);
-		return go;
+		return Window<UIPanel>(parent, name).gameObject;
 	}
 
 	// A scroll view holding the table: its rows anchor to the window.
