@@ -320,6 +320,7 @@ public class ScreenTests
 	public void SocialRewardPaysTwoHundredGearsOnce(string network)
 	{
 		Show(shop);
+		shop.SendMessage("OnApplicationPause", false);
 		for (int i = 0; i < 2; i++)
 		{
 			if (network == "Facebook")

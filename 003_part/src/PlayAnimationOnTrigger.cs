@@ -13,10 +13,11 @@ public class PlayAnimationOnTrigger : MonoBehaviour {
 
 	private void Start() 
 	{
-		// With speed 1 the clip keeps its speed. Mecanim states are never touched here.
+		// With speed 1 the clip keeps its speed. The speed goes to the clip that plays on trigger.
+		// Mecanim states are never touched here.
 		if(speed != 1 && !mecanim)
 		{
-			anim[anim.clip.name].speed = speed;
+			anim[animName != string.Empty ? animName : anim.clip.name].speed = speed;
 		}
 	}
 

@@ -178,14 +178,15 @@ public class ShopWindow : MonoBehaviour
 	/// </summary>
 	private IEnumerator OpenPage(string app, string url)
 	{
+		// Cleared first, so a pause from before this attempt does not count.
+		isAppLeft = false;
 		Application.OpenURL(app);
 
 		yield return new WaitForSeconds(1f);
 
 		if (isAppLeft)
 		{
-			// The flag is reset here so the next attempt starts clean; it is not reset on the
-			// browser path.
+			// The native app took focus, so the web page is not opened.
 			isAppLeft = false;
 		}
 		else

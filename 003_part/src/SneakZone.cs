@@ -43,7 +43,7 @@ public class SneakZone : MonoBehaviour
 		// check if the player is already inside
 		if(!started && hit.CompareTag("Player"))
 		{
-            // Never cleared here, so leaving and re-entering does not restart polling.
+            // Cleared on exit, so re-entering restarts polling.
             started = true;
             
             // play the animation
@@ -63,6 +63,7 @@ public class SneakZone : MonoBehaviour
 		{
             // Exit stops polling even after the trap has fired.
             CancelInvoke("Check");
+            started = false;
 
             // if the player has not been triggered, stop the animation
             if (!triggered && StopOnExit && Target.IsPlaying(ActiveAnimation))
