@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Melmetra.GearJackBH;
+using ProtoBuf;
 using ProtoBuf.Meta;
 
 /// <summary>
@@ -15,39 +17,37 @@ public sealed class DataSerializer : TypeModel
     /// </summary>
     private static readonly Type[] knownTypes = new Type[]
     {
-        typeof(global::Melmetra.GearJackBH.DataPrefs), typeof(KeyValuePair<string,int>), typeof(KeyValuePair<string,string>)
+        typeof(DataPrefs), typeof(KeyValuePair<string,int>), typeof(KeyValuePair<string,string>)
     };
-    private static void Write(global::Melmetra.GearJackBH.DataPrefs obj, global::ProtoBuf.ProtoWriter writer)
+    private static void Write(DataPrefs obj, ProtoWriter writer)
     {
         // Only the exact DataPrefs type is accepted. A subclass would have its extra members
         // silently dropped, so it is rejected.
-        if(object.ReferenceEquals(obj.GetType(), typeof(global::Melmetra.GearJackBH.DataPrefs))) {} else {global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::Melmetra.GearJackBH.DataPrefs), obj.GetType());}
+        if(!object.ReferenceEquals(obj.GetType(), typeof(DataPrefs))) TypeModel.ThrowUnexpectedSubtype(typeof(DataPrefs), obj.GetType());
         {
             Dictionary<string,int> intData = obj.IntData;
             // A null dictionary writes no field 1 at all, the same as an empty one.
-            if((intData != null))
+            if(intData != null)
             {
-                Dictionary<string,int> intMap = intData;
-                foreach(KeyValuePair<string,int> intItem in intMap)
+                foreach(KeyValuePair<string,int> intItem in intData)
                 {
                     // Each entry becomes its own field-1 sub-message, the protobuf map layout: key
                     // in field 1, value in field 2.
-                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
-                    global::ProtoBuf.SubItemToken intToken = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
+                    ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
+                    SubItemToken intToken = ProtoWriter.StartSubItem(null, writer);
                     Write(intItem, writer);
-                    global::ProtoBuf.ProtoWriter.EndSubItem(intToken, writer);
+                    ProtoWriter.EndSubItem(intToken, writer);
                 }
             }
             Dictionary<string,string> stringData = obj.StringData;
-            if((stringData != null))
+            if(stringData != null)
             {
-                Dictionary<string,string> stringMap = stringData;
-                foreach(KeyValuePair<string,string> stringItem in stringMap)
+                foreach(KeyValuePair<string,string> stringItem in stringData)
                 {
-                    global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer);
-                    global::ProtoBuf.SubItemToken stringToken = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
+                    ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
+                    SubItemToken stringToken = ProtoWriter.StartSubItem(null, writer);
                     Write(stringItem, writer);
-                    global::ProtoBuf.ProtoWriter.EndSubItem(stringToken, writer);
+                    ProtoWriter.EndSubItem(stringToken, writer);
                 }
             }
         }
@@ -56,26 +56,25 @@ public sealed class DataSerializer : TypeModel
     /// Fields may arrive in any order and may repeat. The object is only created once a field or
     /// the end of input is reached, so even an empty message returns a non-null DataPrefs.
     /// </summary>
-    private static global::Melmetra.GearJackBH.DataPrefs Read(global::Melmetra.GearJackBH.DataPrefs obj, global::ProtoBuf.ProtoReader reader)
+    private static DataPrefs Read(DataPrefs obj, ProtoReader reader)
     {
         int num;
         while((num = reader.ReadFieldHeader()) > 0)
         switch(num)
         {
             case 1:
-                if((EqualityComparer<global::Melmetra.GearJackBH.DataPrefs>.Default).Equals(obj, default(global::Melmetra.GearJackBH.DataPrefs)))
+                if(obj == null)
                 {
-                    global::Melmetra.GearJackBH.DataPrefs created = new global::Melmetra.GearJackBH.DataPrefs();
+                    obj = new DataPrefs();
                     // Registers the new instance with the reader before its fields are filled, as
                     // protobuf-net reference tracking expects.
-                    global::ProtoBuf.ProtoReader.NoteObject(created, reader);
-                    obj = (global::Melmetra.GearJackBH.DataPrefs)created;
+                    ProtoReader.NoteObject(obj, reader);
                 }
                 // Entries are added to any dictionary the object already holds. It is assigned
                 // back only when a new one had to be created.
                 Dictionary<string,int> intData = obj.IntData;
                 Dictionary<string,int> originalIntData = intData;
-                if((intData == null))
+                if(intData == null)
                 {
                     intData = new Dictionary<string,int>();
                 }
@@ -84,9 +83,9 @@ public sealed class DataSerializer : TypeModel
                 // length-delimited pair message.
                 do
                 {
-                    global::ProtoBuf.SubItemToken intToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
+                    SubItemToken intToken = ProtoReader.StartSubItem(reader);
                     KeyValuePair<string,int> intItem = Read(default(KeyValuePair<string,int>), reader);
-                    global::ProtoBuf.ProtoReader.EndSubItem(intToken, reader);
+                    ProtoReader.EndSubItem(intToken, reader);
                     ((ICollection<KeyValuePair<string,int>>)intData).Add(intItem);
                 } while (reader.TryReadFieldHeader(fieldNumber));
                 if(!object.ReferenceEquals(originalIntData, intData))
@@ -95,24 +94,23 @@ public sealed class DataSerializer : TypeModel
                 }
             break;
             case 2:
-                if((EqualityComparer<global::Melmetra.GearJackBH.DataPrefs>.Default).Equals(obj, default(global::Melmetra.GearJackBH.DataPrefs)))
+                if(obj == null)
                 {
-                    global::Melmetra.GearJackBH.DataPrefs created = new global::Melmetra.GearJackBH.DataPrefs();
-                    global::ProtoBuf.ProtoReader.NoteObject(created, reader);
-                    obj = (global::Melmetra.GearJackBH.DataPrefs)created;
+                    obj = new DataPrefs();
+                    ProtoReader.NoteObject(obj, reader);
                 }
                 Dictionary<string,string> stringData = obj.StringData;
                 Dictionary<string,string> originalStringData = stringData;
-                if((stringData == null))
+                if(stringData == null)
                 {
                     stringData = new Dictionary<string,string>();
                 }
                 fieldNumber = reader.FieldNumber;
                 do
                 {
-                    global::ProtoBuf.SubItemToken stringToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
+                    SubItemToken stringToken = ProtoReader.StartSubItem(reader);
                     KeyValuePair<string,string> stringItem = Read(default(KeyValuePair<string,string>), reader);
-                    global::ProtoBuf.ProtoReader.EndSubItem(stringToken, reader);
+                    ProtoReader.EndSubItem(stringToken, reader);
                     ((ICollection<KeyValuePair<string,string>>)stringData).Add(stringItem);
                 } while (reader.TryReadFieldHeader(fieldNumber));
                 if(!object.ReferenceEquals(originalStringData, stringData))
@@ -121,23 +119,21 @@ public sealed class DataSerializer : TypeModel
                 }
             break;
             default:
-                if((EqualityComparer<global::Melmetra.GearJackBH.DataPrefs>.Default).Equals(obj, default(global::Melmetra.GearJackBH.DataPrefs)))
+                if(obj == null)
                 {
-                    global::Melmetra.GearJackBH.DataPrefs created = new global::Melmetra.GearJackBH.DataPrefs();
-                    global::ProtoBuf.ProtoReader.NoteObject(created, reader);
-                    obj = (global::Melmetra.GearJackBH.DataPrefs)created;
+                    obj = new DataPrefs();
+                    ProtoReader.NoteObject(obj, reader);
                 }
                 // Unknown field numbers are skipped, so data carrying extra fields still loads.
                 reader.SkipField();
             break;
         }
-        if((EqualityComparer<global::Melmetra.GearJackBH.DataPrefs>.Default).Equals(obj, default(global::Melmetra.GearJackBH.DataPrefs)))
+        if(obj == null)
         {
-            global::Melmetra.GearJackBH.DataPrefs created = new global::Melmetra.GearJackBH.DataPrefs();
-            global::ProtoBuf.ProtoReader.NoteObject(created, reader);
-            obj = (global::Melmetra.GearJackBH.DataPrefs)created;
+            obj = new DataPrefs();
+            ProtoReader.NoteObject(obj, reader);
         }
-        return (global::Melmetra.GearJackBH.DataPrefs)obj;
+        return obj;
     }
     /// <summary>
     /// IndexOf returns -1 for a type not in knownTypes. Serialize and Deserialize have no case for
@@ -147,21 +143,21 @@ public sealed class DataSerializer : TypeModel
     {
         return ((System.Collections.IList)knownTypes).IndexOf(type);
     }
-    protected override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest)
+    protected override void Serialize(int key, object value, ProtoWriter dest)
     {
         switch(key)
         {
-            case 0: Write((global::Melmetra.GearJackBH.DataPrefs)value, dest); break;
+            case 0: Write((DataPrefs)value, dest); break;
             case 1: Write((KeyValuePair<string,int>)value, dest); break;
             case 2: Write((KeyValuePair<string,string>)value, dest); break;
             default: break;
         }
     }
-    protected override object Deserialize(int key, object value, global::ProtoBuf.ProtoReader source)
+    protected override object Deserialize(int key, object value, ProtoReader source)
     {
         switch(key)
         {
-            case 0: return Read((global::Melmetra.GearJackBH.DataPrefs)value, source);
+            case 0: return Read((DataPrefs)value, source);
             // Unboxing null to a struct throws, so a missing value is replaced by an empty pair
             // first.
             case 1: return Read(value is null ? new KeyValuePair<string,int>() : (KeyValuePair<string,int>)value, source);
@@ -169,24 +165,23 @@ public sealed class DataSerializer : TypeModel
             default: return null;
         }
     }
-    private static void Write(global::System.Collections.Generic.KeyValuePair<string,int> item, global::ProtoBuf.ProtoWriter writer)
+    private static void Write(KeyValuePair<string,int> item, ProtoWriter writer)
     {
         string itemKey = item.Key;
-        if((itemKey != null))
+        if(itemKey != null)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
-            global::ProtoBuf.ProtoWriter.WriteString(itemKey, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
+            ProtoWriter.WriteString(itemKey, writer);
         }
         // The value is always written, even when it is 0. Only a null key is left out.
-        int itemValue = item.Value;
-        global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
-        global::ProtoBuf.ProtoWriter.WriteInt32(itemValue, writer);
+        ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
+        ProtoWriter.WriteInt32(item.Value, writer);
     }
     /// <summary>
     /// Reading starts from the passed-in pair, so a field absent from the input keeps that pair's
     /// value. For a default pair that is a null key or a value of 0.
     /// </summary>
-    private static KeyValuePair<string,int> Read(KeyValuePair<string,int> item, global::ProtoBuf.ProtoReader reader)
+    private static KeyValuePair<string,int> Read(KeyValuePair<string,int> item, ProtoReader reader)
     {
         string key = item.Key;
         int value = item.Value;
@@ -210,23 +205,23 @@ public sealed class DataSerializer : TypeModel
         }
         return item;
     }
-    private static void Write(global::System.Collections.Generic.KeyValuePair<string,string> item, global::ProtoBuf.ProtoWriter writer)
+    private static void Write(KeyValuePair<string,string> item, ProtoWriter writer)
     {
         string itemKey = item.Key;
-        if((itemKey != null))
+        if(itemKey != null)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
-            global::ProtoBuf.ProtoWriter.WriteString(itemKey, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
+            ProtoWriter.WriteString(itemKey, writer);
         }
         string itemValue = item.Value;
         // A null value is omitted and comes back as the starting pair's value on read.
-        if((itemValue != null))
+        if(itemValue != null)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.String, writer);
-            global::ProtoBuf.ProtoWriter.WriteString(itemValue, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
+            ProtoWriter.WriteString(itemValue, writer);
         }
     }
-    private static KeyValuePair<string,string> Read(KeyValuePair<string,string> item, global::ProtoBuf.ProtoReader reader)
+    private static KeyValuePair<string,string> Read(KeyValuePair<string,string> item, ProtoReader reader)
     {
         string key = item.Key;
         string value = item.Value;
