@@ -2,20 +2,18 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 
-[UnityEngine.NotRenamed]
-[UnityEngine.NotConverted]
 /// <summary>
 /// Helper class just to make our MD5 code look a little cleaner.
 /// </summary>
+[UnityEngine.NotRenamed]
+[UnityEngine.NotConverted]
 public static class MD5Wrapper
 {
     /// <summary>
+    /// Returns a Hex string MD5 checksum of the given string.
     /// The input is encoded as UTF-8 before hashing. A null input makes GetBytes throw.
     /// </summary>
     [UnityEngine.NotRenamed]
-    /// <summary>
-    /// Returns a Hex string MD5 checksum of the given string.
-    /// </summary>
     public static string Md5Sum(string strToEncrypt)
     {
         UTF8Encoding ue = new UTF8Encoding();

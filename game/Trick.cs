@@ -2,12 +2,12 @@ using UnityEngine;
 using System.Collections.Generic;
 using Melmetra.GearJackBH;
 
+/// <summary>
+/// Moves the player along Path with a GoKit tween, optionally slowing time partway through.
+/// </summary>
 [ExecuteInEditMode]
 public class Trick : MonoBehaviour
 {
-	/// <summary>
-	/// Moves the player along Path with a GoKit tween, optionally slowing time partway through.
-	/// </summary>
 	public string Animation = "Trick";
 	public float AnimationSpeed = 1;
 	public float Duration = 1;
@@ -30,7 +30,7 @@ public class Trick : MonoBehaviour
 	/// <summary>
 	/// Restores falling, reduced gravity, animator speed and time scale after the tween.
 	/// </summary>
-	private void OnComplete(object T)
+	private void OnComplete(object tween)
 	{	
 		GameManager.Player.Animator.CrossFade("Falling", 0.1f);
 		GameManager.Player.ReduceGravity(0.1f);
