@@ -12,8 +12,6 @@ public class AdaptIcon : MonoBehaviour
 		// The Android sprite is always used, raised 15 units locally.
 		Sprite.spriteName = AndroidSprite;
 		
-		Vector3 adapt = new Vector3(0, 15, 0);
-		
-		Sprite.transform.localPosition = adapt;
+		Sprite.transform.localPosition = new Vector3(0, 15, 0);
 	}
 }

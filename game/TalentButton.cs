@@ -50,6 +50,6 @@ public class TalentButton : MonoBehaviour
     /// </summary>
     public void Refresh()
     {
-        Slider.value = (float)talent.CurrentLevel / (float)talent.Levels;
+        Slider.value = (float)talent.CurrentLevel / talent.Levels;
     }
 }

@@ -161,7 +161,6 @@ public class TalentsWindow : MonoBehaviour
 
 	public string ParseDescriptionText(string id, string from)
 	{
-		string t = Localization.Get(id + "_desc").Replace("{value}", from);
-		return t;
+		return Localization.Get(id + "_desc").Replace("{value}", from);
 	}
 }

@@ -76,11 +76,11 @@ public class TauntsWindow : MonoBehaviour
 
     public void OnBuy()
     {
-        if (Unibiller.GetCurrencyBalance("gears") >= (decimal)currentTaunt.Cost)
+        if (Unibiller.GetCurrencyBalance("gears") >= currentTaunt.Cost)
         {
             GameManager.Audio.PlaySE(SoundEffect.Money, 0.8f);
             GA.API.Design.NewEvent(string.Format("player:taunts:{0}", currentTaunt.Name), 1f);
-            Unibiller.DebitBalance("gears", (decimal)currentTaunt.Cost);
+            Unibiller.DebitBalance("gears", currentTaunt.Cost);
             SaveSystem.Stats.Add("gears_spent", currentTaunt.Cost, Melmetra.GearJackBH.StatsType.Achievements);
             // Dictionary Add throws if the id is already owned; buying is only reachable while
             // RefreshButtons shows the buy button.

@@ -28,7 +28,7 @@ public class TreasureWindow : MonoBehaviour
     private ShuffleBag RewardsBag = new ShuffleBag();
     private ShuffleBag GoldRewardsBag = new ShuffleBag();
 
-    private Melmetra.GearJackBH.GameInventory inventory;
+    private GameInventory inventory;
 
     private bool open = false;
     private Reward r;
@@ -212,7 +212,7 @@ public class TreasureWindow : MonoBehaviour
     public void Cash()
     {
         // Each regular key converts to 25 gears; golden keys are left untouched.
-        Unibiller.CreditBalance("gears", (inventory.GetItem("keys") * 25));
+        Unibiller.CreditBalance("gears", inventory.GetItem("keys") * 25);
         inventory.SetItem("keys", 0);
         GameManager.Audio.PlaySE(SoundEffect.Money, 1f);
 
