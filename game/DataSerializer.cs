@@ -58,9 +58,9 @@ public sealed class DataSerializer : TypeModel
     /// </summary>
     private static DataPrefs Read(DataPrefs obj, ProtoReader reader)
     {
-        int num;
-        while((num = reader.ReadFieldHeader()) > 0)
-        switch(num)
+        int field;
+        while((field = reader.ReadFieldHeader()) > 0)
+        switch(field)
         {
             case 1:
                 if(obj == null)
@@ -187,9 +187,9 @@ public sealed class DataSerializer : TypeModel
         int value = item.Value;
         try
         {
-            int num;
-            while((num = reader.ReadFieldHeader()) > 0)
-            switch(num)
+            int field;
+            while((field = reader.ReadFieldHeader()) > 0)
+            switch(field)
             {
                 // A null read result never overwrites a key that is already set.
                 case 1: { string readKey = reader.ReadString(); if (readKey != null) key = readKey; } break;
@@ -227,9 +227,9 @@ public sealed class DataSerializer : TypeModel
         string value = item.Value;
         try
         {
-            int num;
-            while((num = reader.ReadFieldHeader()) > 0)
-            switch(num)
+            int field;
+            while((field = reader.ReadFieldHeader()) > 0)
+            switch(field)
             {
                 case 1: { string readKey = reader.ReadString(); if (readKey != null) key = readKey; } break;
                 case 2: { string readValue = reader.ReadString(); if (readValue != null) value = readValue; } break;
